@@ -18,6 +18,8 @@ namespace EngDataProvider.Tests
             var range = new NumericTerm("Priority", NumericOperatorType.GreaterOrEqual, 10, NoTokens);
             range.CompareInfoList.Add(new NumericTermCompareInfo(NumericOperatorType.LesserThan, (byte)20));
             var constant = new ConstTerm(new List<FilterToken> { new FilterToken(FilterTokenKind.Others, "true", 0, 4) });
+            // As the serializer reads them back: an int bound, a constant without tokens.
+            var level = new NumericTerm { AttrName = "Level", CompareInfoList = new List<NumericTermCompareInfo> { new NumericTermCompareInfo(NumericOperatorType.Equal, 300) } };
 
             Assert.Equal("\"Tag Name\" = \"FIC\"\"1*\"", text.ToString());
             Assert.Equal("( Priority >= 10 and Priority < 20 )", range.ToString());
@@ -28,7 +30,7 @@ namespace EngDataProvider.Tests
             var terms = new FilterTerm[]
             {
                 text, constant, new OperatorTerm(OperatorTermType.LeftParenthesis), new TimeTerm("Time", 8, 0, 17, 30, NoTokens),
-                new NumericTerm("Priority", NumericOperatorType.Equal, 3, NoTokens)
+                new NumericTerm("Priority", NumericOperatorType.Equal, 3, NoTokens), range, level, new ConstTerm { Value = true }
             };
             foreach (FilterTerm term in terms)
             {

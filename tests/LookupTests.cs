@@ -50,6 +50,9 @@ namespace EngDataProvider.Tests
             Assert.Equal(new[] { "Station" }, info.AlarmAttribiutesInDetail);
             Assert.Equal("Tag Name", info.DisplayNameMap["Tag"]);
             Assert.Equal("Station Name", info.DisplayNameMap["Station"]);
+
+            Assert.Equal(Success, reader.GetLayoutInfo("alice", ViewType.ShelvedMessageView, out info));
+            Assert.Equal(new[] { "ShelfName" }, info.AlarmAttribiutes);
         }
 
         [Fact]
@@ -79,6 +82,12 @@ namespace EngDataProvider.Tests
             Assert.Equal(Success, empty.GetLayoutInfo("alice", ViewType.ShelvedMessageView, out info));
             Assert.Equal(6, info.AlarmAttribiutes.Count);
             Assert.Equal(ERROR_BadFormat, empty.GetGenerationTime(out uint time));
+
+            // A malformed file, and a view that neither the user nor the group defines.
+            var malformed = new LayoutInfoReader(TestFiles.Write(folder, "malformed.xml", "<ViewSettings><ViewSetting"));
+            Assert.Equal(ERROR_BadFormat, malformed.GetLayoutInfo("alice", ViewType.AlarmMessageView, out info));
+            Assert.Equal(ERROR_BadFormat, reader.GetLayoutInfo("alice", ViewType.HistoricalMessageWindow, out info));
+            Assert.Equal(new[] { "Timestamp", "Message" }, info.AlarmAttribiutes);
 
             var missing = new LayoutInfoReader(Path.Combine(folder, "missing.xml"));
             Assert.Equal(ERROR_CannotFindFile, missing.GetLayoutInfo("alice", ViewType.AlarmMessageView, out info));

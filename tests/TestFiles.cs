@@ -54,7 +54,8 @@ namespace EngDataProvider.Tests
 
         /// <summary>
         /// Group OPS allows print and export with second time stamps; user alice denies print,
-        /// shows milliseconds and her own alarm view columns, and inherits the rest.
+        /// shows milliseconds and her own alarm view columns, adds a shelving view that the group
+        /// lacks, and inherits the rest.
         /// </summary>
         public const string Layout =
             "<ViewSettings>" + Stamp +
@@ -68,6 +69,7 @@ namespace EngDataProvider.Tests
             "<Print Enable=\"Deny\" /><TimestampDescription MinimumUnit=\"Millisecond\" /><AttributesInDetailPane />" +
             "</ViewCommon>" +
             "<View type=\"Alarm View\"><ColumnAttributes><ColumnAttribute name=\"Tag\" description_en=\"Tag Name\" /></ColumnAttributes></View>" +
+            "<View type=\"Shelving View\"><ColumnAttributes><ColumnAttribute name=\"ShelfName\" /></ColumnAttributes></View>" +
             "</ViewSetting>" +
             "<ViewSetting User=\"bob\" Group=\"MAINT\"><ViewCommon /></ViewSetting>" +
             "</ViewSettings>";

@@ -54,14 +54,17 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Common
 
             // Reads the 32-bit registry view even in a 64-bit process. A missing key leaves
             // Version empty.
-            RegistryKey rg32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey("SOFTWARE\\WELBETOR\\CS3K\\COMMON");
-            if (rg32 == null)
+            using (RegistryKey hklm32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+            using (RegistryKey rg32 = hklm32.OpenSubKey("SOFTWARE\\WELBETOR\\CS3K\\COMMON"))
             {
-                Version = string.Empty;
-            }
-            else
-            {
-                this.Version = string.Format("{0}.{1:D2}.{2:D2}", rg32.GetValue("Version"), rg32.GetValue("Revision"), rg32.GetValue("SubRevision"));
+                if (rg32 == null)
+                {
+                    Version = string.Empty;
+                }
+                else
+                {
+                    this.Version = string.Format("{0}.{1:D2}.{2:D2}", rg32.GetValue("Version"), rg32.GetValue("Revision"), rg32.GetValue("SubRevision"));
+                }
             }
         }
 

@@ -48,13 +48,12 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
                 // the file exists but its contents are empty(NULL).
                 if (layoutDB.ViewSettings.Count == 0)
                 {
-                    // Handled by the InvalidOperationException catch below, which reports Success
-                    // while keeping the defaults.
-                    throw new System.InvalidOperationException();
+                    // Success with the defaults.
+                    return UACSBuilderRtnCode.Success;
                 }
 
                 // Any error during merging or conversion arrives as InvalidOperationException and
-                // also yields Success with defaults; only a missing user or group gives
+                // yields ERROR_BadFormat with defaults; a missing user or group gives
                 // ERROR_UserInfoNotFound.
                 layoutInfo = GetLayoutInfo(userName, viewType);
                 return UACSBuilderRtnCode.Success;
@@ -69,9 +68,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
             }
             catch (System.InvalidOperationException)
             {
-                // XmlSerializer also throws InvalidOperationException for malformed XML, so a
-                // corrupt file reads as success with defaults.
-                return UACSBuilderRtnCode.Success;  // DB is Null
+                // XmlSerializer also throws InvalidOperationException for malformed XML.
+                return UACSBuilderRtnCode.ERROR_BadFormat;
             }
             catch (InvalidDataException)
             {
@@ -88,7 +86,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
         }
 
         /// <summary>
-        /// Unlike GetLayoutInfo, an empty settings list or malformed XML gives ERROR_BadFormat.
+        /// Unlike GetLayoutInfo, an empty settings list gives ERROR_BadFormat, as malformed XML does.
         /// </summary>
         public UACSBuilderRtnCode GetGenerationTime(out uint generationTime)
         {
@@ -195,9 +193,13 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
                baseUserDef.ViewCommon.AttributesInDetailPane : individualUserDef.ViewCommon.AttributesInDetailPane;
             foreach (var individualUsertView in individualUserDef.Views)
             {
-                // Throws NullReferenceException if the user lists a view type the group lacks;
-                // this ends up as Success with defaults.
+                // A view type that the group lacks is taken from the user as it stands.
                 var ResultView = resultDef.Views.Find(x => x.Type == individualUsertView.Type);
+                if (ResultView == null)
+                {
+                    resultDef.Views.Add(individualUsertView);
+                    continue;
+                }
                 // A view with no ColumnAttributes element leaves the list null, and Count then
                 // throws.
                 ResultView.ColumnAttributes = (individualUsertView.ColumnAttributes.Count == 0) ? ResultView.ColumnAttributes : individualUsertView.ColumnAttributes;

@@ -29,9 +29,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Filter.Doc
         public ConstTerm() { }
         public override object Clone()
         {
-            // Rebuilding from the tokens re-parses Value, so a Value set directly after
-            // construction is not carried over.
-            return new ConstTerm(this.tokens);
+            // Value is copied too: a term read back from XML has no tokens to parse it from.
+            return new ConstTerm(this.tokens) { Value = this.Value };
         }
 
         public override string ToString()

@@ -89,11 +89,11 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Filter.Doc
         /// <returns></returns>
         public override object Clone()
         {
-            // Only the first compare entry is copied, so a clone of a multi-entry term keeps a
-            // single bound. The list must be non-empty, and its first Value must be a boxed byte
-            // for the cast to succeed.
-            return new NumericTerm(this.AttrName, CompareInfoList[0].OperatorType,
-                (Byte)CompareInfoList[0].Value, this.tokens);
+            // Every compare entry is copied with its boxed byte or int value. The list must be
+            // non-empty.
+            NumericTerm clone = new NumericTerm(this.AttrName, CompareInfoList[0].OperatorType, 0, this.tokens);
+            clone.CompareInfoList = CompareInfoList.ConvertAll(x => new NumericTermCompareInfo(x.OperatorType, x.Value));
+            return clone;
         }
 
         /// <summary>

@@ -553,9 +553,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Suppression
             }
 
             var temp = new List<string>();
-            // Split keeps empty pieces: "" yields one user with an empty name and "A  B" yields an
-            // empty name between A and B.
-            temp.AddRange(values.Split(VIEW_DELIMITER_CHAR));
+            // Empty pieces are dropped: "" yields no user and "A  B" yields A and B.
+            temp.AddRange(values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries));
             foreach (var s in temp)
             {
                 userList.Add(new User() { UserName = s });
@@ -590,7 +589,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Suppression
             }
 
             var temp = new List<string>();
-            temp.AddRange(values.Split(VIEW_DELIMITER_CHAR));
+            temp.AddRange(values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries));
             foreach (var s in temp)
             {
                 groupList.Add(new Group() { Name = s });

@@ -22,7 +22,10 @@ namespace Welbetor.IA.iPCS.CENTUMVP.UACS.Common
         {
             // Returns null when the key or the value is missing; the cast fails if the value is
             // not a string.
-            return (string)Registry.LocalMachine.OpenSubKey(REGISTRY_PATH_FOR_TOP + REGISTRY_PATH_FOR_INSTALL_INF, false)?.GetValue(REGISTRY_SUBKEY_FOR_INSTALL_TOP);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(REGISTRY_PATH_FOR_TOP + REGISTRY_PATH_FOR_INSTALL_INF, false))
+            {
+                return (string)key?.GetValue(REGISTRY_SUBKEY_FOR_INSTALL_TOP);
+            }
         }
     }
 }
