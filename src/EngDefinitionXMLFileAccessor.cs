@@ -93,9 +93,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
         /// </summary>
         public static Dictionary<string, string> GetAttributeNameDisplayNameMap(string targetColumnInfFilePath)
         {
-            var filePath = targetColumnInfFilePath;
             // An empty or null argument falls back to the deployed column list file.
-            var alarmAttrDispInfos = LoadViewLayoutColumnAttrNameList(filePath);
+            var alarmAttrDispInfos = LoadViewLayoutColumnAttrNameList(targetColumnInfFilePath);
             // Throws if two attributes share an id or if the file has no AlarmAttribute elements,
             // leaving the list null.
             return alarmAttrDispInfos.AlarmAttrDispInfo.ToDictionary(x => x.Id, x => x.AttrName);
@@ -241,8 +240,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
         {
             // A new provider is built per call, so every load or save reads the registry again.
             IProductInformationProvider productInformationProvider = new ProductInformationProviderForCENTUM();
-            string downloadFolder = System.IO.Path.Combine(productInformationProvider.DownloadedFileDeploymentFolderForUACS, fileName);
-            return downloadFolder;
+            return Path.Combine(productInformationProvider.DownloadedFileDeploymentFolderForUACS, fileName);
         }
 
         #endregion

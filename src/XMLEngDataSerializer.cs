@@ -33,8 +33,6 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
 
         public bool WriteXMLEngData<T>(string dbFilePath, T db)
         {
-            bool result = true;
-
             XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
             // The empty prefix mapping drops the default xsi and xsd namespace declarations from
             // the root element.
@@ -51,7 +49,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
                 w.Flush();
             }
             // Always true; any failure surfaces as an exception instead.
-            return result;
+            return true;
         }
 
     }

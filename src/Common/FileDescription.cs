@@ -46,11 +46,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Common
         /// </summary>
         public void Update()
         {
-            DateTime now = DateTime.Now;
-
-            DateTimeOffset Nowoffset = new DateTimeOffset(now.ToUniversalTime());
             // Unix seconds as lowercase hex with a 0x prefix; 255 seconds gives "0xff".
-            modifyTime = "0x" + Nowoffset.ToUnixTimeSeconds().ToString("x");
+            modifyTime = "0x" + DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString("x");
 
             // Reads the 32-bit registry view even in a 64-bit process. A missing key leaves
             // Version empty.

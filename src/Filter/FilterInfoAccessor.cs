@@ -75,11 +75,11 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Filter
             try
             {
                 // The file path is taken from the field here, not from the filePath argument.
-                loadedDB = Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.EngDefinitionXMLFileAccessor.LoadFilterInfo(this.targetEngDBFilePath);
+                loadedDB = EngDefinitionXMLFileAccessor.LoadFilterInfo(this.targetEngDBFilePath);
 
                 return UACSBuilderRtnCode.Success;
             }
-            catch (System.IO.FileNotFoundException)
+            catch (FileNotFoundException)
             {
                 return UACSBuilderRtnCode.ERROR_CannotFindFile;
             }
@@ -93,7 +93,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Filter
                 // format.
                 return UACSBuilderRtnCode.ERROR_BadFormat;
             }
-            catch (System.IO.InvalidDataException)
+            catch (InvalidDataException)
             {
                 return UACSBuilderRtnCode.ERROR_UserInfoNotFound;
             }

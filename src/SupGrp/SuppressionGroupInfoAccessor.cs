@@ -78,7 +78,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.SupGrp
                 // Each exception type below maps to its own result code, so the catch order
                 // matters: the final Exception catch must stay last or it would swallow the
                 // specific ones.
-                loadedDB = Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.EngDefinitionXMLFileAccessor.LoadSuppressionGroupInfo(filePath);
+                loadedDB = EngDefinitionXMLFileAccessor.LoadSuppressionGroupInfo(filePath);
 
                 return UACSBuilderRtnCode.Success;
             }

@@ -148,12 +148,12 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
                 var viewSettingOfTargetUser = layoutDB?.ViewSettings.Find(x => x.User == userName);
                 if (viewSettingOfTargetUser == null)
                 {
-                    throw new InvalidDataException($"User was Not Found.");
+                    throw new InvalidDataException("User was Not Found.");
                 }
 
                 // The group default is the first entry with empty User and the same Group; with a
                 // null user name, the lookup above already returns this group entry.
-                var viewSettingOfTargetGroup = layoutDB?.ViewSettings.Find(x => x.User == string.Empty && x.Group == viewSettingOfTargetUser?.Group);
+                var viewSettingOfTargetGroup = layoutDB?.ViewSettings.Find(x => x.User == string.Empty && x.Group == viewSettingOfTargetUser.Group);
                 if (viewSettingOfTargetGroup == null)
                 {
                     throw new InvalidDataException(string.Format("User Group for '{0}' was Not Found.", userName));

@@ -67,7 +67,6 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Filter.Doc
         public NumericTerm(string attrName, NumericOperatorType type, byte attrValue,
                             List<FilterToken> tokens) : base(tokens)
         {
-            CompareInfoList = new List<NumericTermCompareInfo>();
             this.AttrName = attrName;
             // The constructor always creates exactly one compare entry, holding the value as a
             // boxed byte. Further bounds have to be added to CompareInfoList afterwards.

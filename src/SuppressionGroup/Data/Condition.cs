@@ -65,7 +65,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Suppression
         {
             // Throws on a null condition; callers pass each stored formula, so conditions need a
             // non-null Formula.
-            return condition = condition.Replace(CR, string.Empty).Replace(LF, string.Empty).Replace(TAB, string.Empty);
+            return condition.Replace(CR, string.Empty).Replace(LF, string.Empty).Replace(TAB, string.Empty);
         }
     }
 

@@ -552,10 +552,8 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Suppression
                 return;
             }
 
-            var temp = new List<string>();
             // Empty pieces are dropped: "" yields no user and "A  B" yields A and B.
-            temp.AddRange(values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries));
-            foreach (var s in temp)
+            foreach (var s in values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries))
             {
                 userList.Add(new User() { UserName = s });
             }
@@ -588,9 +586,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.Suppression
                 return;
             }
 
-            var temp = new List<string>();
-            temp.AddRange(values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries));
-            foreach (var s in temp)
+            foreach (var s in values.Split(new[] { VIEW_DELIMITER_CHAR }, StringSplitOptions.RemoveEmptyEntries))
             {
                 groupList.Add(new Group() { Name = s });
             }
