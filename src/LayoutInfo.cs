@@ -30,7 +30,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
       /// Shared by reference with AlarmAttribiutesInDetail, so changing that list changes the
       /// default of this instance.
       /// </summary>
-      private readonly List<string> defaulAttributesInDetail = new List<string> { AlarmAttribute_Name_Timestamp, AlarmAttribute_Name_Message };
+      private readonly List<string> defaultAttributesInDetail = new List<string> { AlarmAttribute_Name_Timestamp, AlarmAttribute_Name_Message };
 
       /// <summary>
       /// Static fields initialize before any instance, so the instance maps above see these names
@@ -54,7 +54,7 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider
       {
          // Assigns the default list itself, not a copy.
          AlarmAttribiutes = defaultAttributesMap[type];
-         AlarmAttribiutesInDetail = defaulAttributesInDetail;
+         AlarmAttribiutesInDetail = defaultAttributesInDetail;
          SetDisplayMap(type);
       }
 

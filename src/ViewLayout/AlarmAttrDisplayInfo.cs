@@ -64,9 +64,9 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
                     return string.Empty;
                 }
 
-                string languCode = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
+                string languageCode = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
                 // Throws if two descriptions share the same lang code.
-                Description description = Description.SingleOrDefault(x => languCode.Equals(x.langCode));
+                Description description = Description.SingleOrDefault(x => languageCode.Equals(x.langCode));
                 if (description == null)
                 {
                     return string.Empty;

@@ -191,18 +191,18 @@ namespace Welbetor.IA.iPCS.CENTUMVP.ENG.UACS.Builder.EngDataProvider.ViewLayout
             resultDef.ViewCommon.AttributesInDetailPane =
                (individualUserDef.ViewCommon.AttributesInDetailPane == null || individualUserDef.ViewCommon.AttributesInDetailPane.Count == 0) ?
                baseUserDef.ViewCommon.AttributesInDetailPane : individualUserDef.ViewCommon.AttributesInDetailPane;
-            foreach (var individualUsertView in individualUserDef.Views)
+            foreach (var individualUserView in individualUserDef.Views)
             {
                 // A view type that the group lacks is taken from the user as it stands.
-                var ResultView = resultDef.Views.Find(x => x.Type == individualUsertView.Type);
-                if (ResultView == null)
+                var resultView = resultDef.Views.Find(x => x.Type == individualUserView.Type);
+                if (resultView == null)
                 {
-                    resultDef.Views.Add(individualUsertView);
+                    resultDef.Views.Add(individualUserView);
                     continue;
                 }
                 // A view with no ColumnAttributes element leaves the list null, and Count then
                 // throws.
-                ResultView.ColumnAttributes = (individualUsertView.ColumnAttributes.Count == 0) ? ResultView.ColumnAttributes : individualUsertView.ColumnAttributes;
+                resultView.ColumnAttributes = (individualUserView.ColumnAttributes.Count == 0) ? resultView.ColumnAttributes : individualUserView.ColumnAttributes;
             }
 
             return resultDef;
